@@ -197,7 +197,7 @@ public class SkinsShop : ShopPanel
             ssi.stateText.text = "Select";
         }
 
-        skinsItems[index].stateText.text = "Selected";
+        skinsItems[selectedSkin].stateText.text = "Selected";
     }
 
     public override void OnOpen()

@@ -1,0 +1,10 @@
+public class Player : Animal
+{
+	public static Player Instance;
+
+	protected override void Awake()
+	{
+		Instance = this;
+		base.Awake();
+	}
+}

@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class ShopItem : MonoBehaviour
+{
+    public Mannequin mannequin;
+}

@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class StatBar : MonoBehaviour
+{
+    public float fillAmount;
+}
