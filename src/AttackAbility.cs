@@ -74,13 +74,14 @@ public class AttackAbility : ActiveAbility
 
 	public override void Act ()
 	{
+		if ( !CheckEndurance() ) return;
 		base.Act();
 		this.attackStartTimer = Time.time;
 		animal.animator.SetTrigger ( "attack" );
 		// Adds the swing length to the movement delay so the creature holds still while the
 		// animation plays.
 		this.moveAbility.delay += animationDuration;
-		if ( endurance != null ) endurance.Change ( -5 );
+		if ( endurance != null ) endurance.Change ( -this.enduranceCost );
 	}
 
 	private void ActAttack()
