@@ -91,7 +91,6 @@ public class AdsControl : MonoBehaviour
 
         if (everyNLose)
         {
-            var playerHealth = Player.Instance.GetAbility<Health>();
             playerHealth.Death += OnPlayerDeath;
         }
     }

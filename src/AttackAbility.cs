@@ -68,8 +68,7 @@ public class AttackAbility : ActiveAbility
 	
 	private bool CheckEndurance()
 	{
-		var result = this.endurance != null ? this.endurance.Value >= this.enduranceCost : true;
-		return result;
+		return this.endurance != null ? this.endurance.Value >= this.enduranceCost : true;
 	}
 
 	public override void Act ()
