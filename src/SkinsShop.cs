@@ -294,7 +294,7 @@ public class SkinsShop : ShopPanel
 
         for (int i = 1; i < skins.Length; ++i)
         {
-            skins[i].bought = PlayerPrefs.GetInt("Customizable_" + customize.GetType() + "_" + i + "_bought") == 0 ? false : true;
+            skins[i].bought = PlayerPrefs.GetInt("Customizable_" + customize.GetType() + "_" + i + "_bought") != 0;
         }
     }
 
@@ -302,8 +302,7 @@ public class SkinsShop : ShopPanel
     {
         foreach (Ability a in Player.Instance.abilities)
         {
-            string name = a.GetType().FullName;
-            if (String.Equals(name, customizeName))
+            if (String.Equals(a.GetType().FullName, customizeName))
             {
                 customize = a as CustomizeAbillity;
                 break;
