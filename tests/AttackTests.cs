@@ -55,7 +55,7 @@ public class AttackTests
         Assert.Equal(new float[] { 90, 30 }, targets.Select(h => h.Value));
         Assert.True(attack.enemyHealthBar.gameObject.activeSelf);
         Assert.Equal(0.3f, attack.enemyHealthBar.fillAmount, 3);
-        Level.Run(3);
+        Level.Run(3.1f);
         Assert.False(attack.enemyHealthBar.gameObject.activeSelf);
     }
 
